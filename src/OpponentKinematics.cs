@@ -1,0 +1,4 @@
+public class OpponentKinematics
+{
+	public static bool isCollisionWithEnemy;	// an enemy car hit the player
+}

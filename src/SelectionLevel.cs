@@ -1,0 +1,4 @@
+public class SelectionLevel
+{
+	public static int selectedWeaponCount;	// index into GameUI.guns
+}

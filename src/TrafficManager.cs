@@ -1,0 +1,4 @@
+public class TrafficManager
+{
+	public static bool instantiate;		// traffic and enemies are on the road
+}

@@ -1,0 +1,4 @@
+// The UI's root, beside its UISharedData.
+public class UIRoot : Manager<UIRoot>
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UISharedData : MonoBehaviour
+{
+	public float InterfaceDistance;		// distance covered, in metres
+}

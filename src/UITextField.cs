@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UITextField : MonoBehaviour
+{
+	public string text;
+}
