@@ -202,7 +202,7 @@ namespace UnityEngine
 	// Kept in a file outside the repository, a "key<TAB>value" a line, so that they persist between runs.
 	public static class PlayerPrefs
 	{
-		public static string path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData), "UltimateHighwayChase", "PlayerPrefs.txt");
+		public static string path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "UltimateHighwayChase", "PlayerPrefs.txt");
 		static Dictionary<string, string> prefs;
 
 		static Dictionary<string, string> Prefs ()
