@@ -151,7 +151,7 @@ public class Host
 		}
 	}
 
-	string Currency (string item)
+	public string Currency (string item)
 	{
 		return ui.currencyBar.transform.FindChild (item + "/ValueTextField").GetComponent<UITextField> ().text;
 	}

@@ -31,8 +31,7 @@ public class GameUITests
 	void Start (params string[] commands)
 	{
 		host = new Host ();
-		foreach (string command in commands)
-			host.Do (command);
+		Run (commands);
 	}
 
 	void Run (params string[] commands)
@@ -46,11 +45,6 @@ public class GameUITests
 		return output.ToString ().Split (text).Length - 1;
 	}
 
-	string Currency (string item)
-	{
-		return host.ui.currencyBar.transform.FindChild (item + "/ValueTextField").GetComponent<UITextField> ().text;
-	}
-
 	[Fact]
 	public void StartSavesFirstRunDefaultsOnceShowsDiamondsBannerAndTutorialCamera ()
 	{
@@ -62,7 +56,7 @@ public class GameUITests
 		Assert.Equal ("false", PlayerPrefs.GetString ("purchasedW"));
 		Assert.False (host.ui.buyBulletPopup.activeSelf);
 		Assert.False (host.ui.purchasePopUp.transform.GetChild (2).gameObject.activeSelf);
-		Assert.Equal ("7", Currency ("DiamondsItem"));
+		Assert.Equal ("7", host.Currency ("DiamondsItem"));
 		Assert.Equal (1, Printed ("banner ad at the bottom"));
 		Assert.False (host.ui.menuCam.activeSelf);
 		Assert.True (host.ui.gamePlayCam.GetComponent<Camera> ().enabled);
@@ -105,7 +99,7 @@ public class GameUITests
 	{
 		Start ("set PlayerKinematics.onDiamondCollision true", "wait 0.1");
 		Assert.Equal (1, PlayerPrefs.GetInt ("Diamonds"));
-		Assert.Equal ("1", Currency ("DiamondsItem"));
+		Assert.Equal ("1", host.Currency ("DiamondsItem"));
 		Assert.Contains ("Diamonds\t1", File.ReadAllText (PlayerPrefs.path));
 	}
 
@@ -175,7 +169,7 @@ public class GameUITests
 	}
 
 	[Fact]
-	public void ChristmasEveEndsWithTheTimeAndKeepsTimeRunning ()
+	public void DuskDessertRunnerEndsWithTheTimeAndKeepsTimeRunning ()
 	{
 		Start ("pref levelUnlock0 true", "pref level 5", "set GameUI.myTimer 0.5", "wait 0.1");
 		Assert.Equal ("True", PlayerPrefs.GetString ("Level5Clear"));
