@@ -78,7 +78,7 @@ public class Host
 			info.Invoke (target, null);
 	}
 
-	// One frame of 1/30 s: Update, then OnGUI, on every behaviour, then the Invokes that are due.
+	// One frame of 1/30 s: Update, then OnGUI for each of the frame's events, on every behaviour, then the Invokes that are due.
 	public void Frame ()
 	{
 		Time.deltaTime = Time.timeScale / 30f;
@@ -86,8 +86,11 @@ public class Host
 		List<MonoBehaviour> behaviours = Behaviours ();
 		foreach (MonoBehaviour behaviour in behaviours)
 			Call (behaviour, "Update");
-		foreach (MonoBehaviour behaviour in behaviours)
-			Call (behaviour, "OnGUI");
+		foreach (EventType type in GUI.tap != null ? new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint } : new[] { EventType.Layout, EventType.Repaint }) {
+			Event.current.type = type;
+			foreach (MonoBehaviour behaviour in behaviours)
+				Call (behaviour, "OnGUI");
+		}
 		foreach (MonoBehaviour behaviour in behaviours)
 			foreach (KeyValuePair<string, float> invoke in behaviour.invokes.ToList ())
 				if (invoke.Value <= Time.time && behaviour.invokes.Remove (invoke))

@@ -176,7 +176,8 @@ public class GameUI : MonoBehaviour
 		}
 
 		if (isBarEmpty && HighwayGameplay.isGamePlay && missionClear == false && WeaponBehavior.hitCount >= 5) {
-			timerToShowBtn+=Time.deltaTime;
+			if (Event.current.type == EventType.Repaint)
+				timerToShowBtn+=Time.deltaTime;
 			if((int)timerToShowBtn<=20 || ((int)timerToShowBtn>60 && (int)timerToShowBtn<80)){
 				if (GUI.Button (new Rect (Screen.width * 0.02f, Screen.height * 0.35f, Screen.width * 0.12f, Screen.width * 0.12f * 76f / 205f), string.Empty, guiSkin.customStyles [1])) {
 					showBtnClicked = true;

@@ -273,6 +273,15 @@ namespace UnityEngine
 	{
 	}
 
+	public enum EventType { Layout, MouseUp, Repaint }
+
+	// OnGUI runs once for each event of a frame: Layout, MouseUp where there is a tap, then Repaint.
+	public class Event
+	{
+		public static Event current = new Event ();
+		public EventType type;
+	}
+
 	public static class GUI
 	{
 		public static GUISkin skin;
@@ -280,7 +289,7 @@ namespace UnityEngine
 
 		public static bool Button (Rect position, string text, GUIStyle style)
 		{
-			return tap != null && tap [0] >= position.x && tap [0] < position.x + position.width
+			return Event.current.type == EventType.MouseUp && tap != null && tap [0] >= position.x && tap [0] < position.x + position.width
 				&& tap [1] >= position.y && tap [1] < position.y + position.height;
 		}
 	}

@@ -210,6 +210,9 @@ public class GameUITests
 		Run ("wait 51", "click 100 280", "wait 0.1");
 		Assert.Equal (2, Printed ("rewarded video ad"));
 		Assert.True (GameUI.showDBtnClicked);
+		// 10 s after that press the timer restarts; counted once a frame, the coin button is there 15 s later
+		Run ("wait 25", "click 100 280", "wait 0.1");
+		Assert.Equal (3, Printed ("rewarded video ad"));
 	}
 
 	[Fact]
