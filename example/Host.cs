@@ -1,4 +1,4 @@
-// The start: plays Unity's part for GameUI, and no more. It builds the scene, runs Awake then Start, then reads
+// The example host: plays Unity's part for GameUI, and no more. It builds the scene, runs Awake then Start, then reads
 // commands from standard input, one a line (see README.md): frames, keys, taps, button presses and what the rest
 // of the game does.
 using System;

@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// Each test plays one job through the example's own scene, frames and commands, on fresh PlayerPrefs.
+// Each test plays one thing the game does through the example's own scene, frames and commands, on fresh PlayerPrefs.
 public class GameUITests
 {
 	StringWriter output = new StringWriter ();
