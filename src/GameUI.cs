@@ -241,8 +241,7 @@ public class GameUI : MonoBehaviour
 		{
 			timerUI.gameObject.transform.parent.gameObject.SetActive (false);
 		}
-		string _coinValText = currencyBar.transform.FindChild("CoinsItem/ValueTextField").GetComponent<UITextField>().text;
-		totalCoin = Int32.Parse (_coinValText.Replace(separator, string.Empty));
+		totalCoin = Int32.Parse (currencyBar.transform.FindChild("CoinsItem/ValueTextField").GetComponent<UITextField>().text.Replace(separator, string.Empty));
 		currencyBar.transform.FindChild ("DiamondsItem/ValueTextField").GetComponent<UITextField> ().text = PlayerPersistentData.Instance.Diamonds + "";
 
 		if (PlayerKinematics.onDiamondCollision == true) {
